@@ -94,4 +94,23 @@ namespace FASTDOWNLOADXLib {
         [DispId(6)]
         void SetRegister([MarshalAs(UnmanagedType.BStr)] string lic);
     }
+
+    [ComImport]
+    [Guid("A3F2F947-DDDC-4631-8AC5-2904CB1C2E35")]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    public interface _DFastDownloadXEvents {
+    }
+
+    [ComImport]
+    [Guid("CA2392D7-B788-4C24-9CBF-27D6EA6DA305")]
+    [CoClass(typeof(FastDownloadXClass))]
+    public interface FastDownloadX : _DFastDownloadX, _DFastDownloadXEvents_Event {
+    }
+
+    [ComEventInterface(typeof(_DFastDownloadXEvents), typeof(_DFastDownloadXEvents_EventProvider))]
+    [TypeLibType(TypeLibTypeFlags.FHidden)]
+    [ComVisible(false)]
+    public interface _DFastDownloadXEvents_Event {
+    }
 }

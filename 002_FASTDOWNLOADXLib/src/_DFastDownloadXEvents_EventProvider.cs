@@ -2,6 +2,7 @@ namespace FASTDOWNLOADXLib
 {
     using System;
     using System.Collections;
+    using System.Runtime.InteropServices;
     using System.Runtime.InteropServices.ComTypes;
 
     internal sealed class _DFastDownloadXEvents_EventProvider : _DFastDownloadXEvents_Event, IDisposable
@@ -41,6 +42,17 @@ namespace FASTDOWNLOADXLib
             // A wrong object type fails here with InvalidCastException. The connection point
             // lookup does not run in the constructor; it is left to Init.
             m_ConnectionPointContainer = (IConnectionPointContainer)ConnectionPointContainer;
+        }
+
+        public void Finalize()
+        {
+            // Without a connection point Init never ran, and there is nothing to unadvise.
+            if (m_ConnectionPoint == null)
+                return;
+            foreach (_DFastDownloadXEvents_SinkHelper SinkHelper in m_aEventSinkHelpers)
+                m_ConnectionPoint.Unadvise(SinkHelper.m_dwCookie);
+            Marshal.ReleaseComObject(m_ConnectionPoint);
+            m_ConnectionPoint = null;
         }
 
         public void Dispose()
