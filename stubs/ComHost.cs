@@ -16,19 +16,21 @@ namespace FastDownloadXStubs
     {
         const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
         const int REGDB_E_CLASSNOTREG = unchecked((int)0x80040154);
+        // Where Mono's GetOcx() reads the control, and where its Dispose hands it to ReleaseComObject.
+        static readonly FieldInfo Instance = typeof(AxHost).GetField("instance", Private);
 
         public static void Attach(AxHost control)
         {
             var clsid = (Guid)typeof(AxHost).GetField("clsid", Private).GetValue(control);
             if (clsid != typeof(FastDownloadXStandIn).GUID)
                 throw new COMException("Class not registered: " + clsid.ToString("B"), REGDB_E_CLASSNOTREG);
-            typeof(AxHost).GetField("instance", Private).SetValue(control, new FastDownloadXStandIn());
+            Instance.SetValue(control, new FastDownloadXStandIn());
             typeof(AxHost).GetMethod("AttachInterfaces", Private).Invoke(control, null);
         }
 
         public static void Detach(AxHost control)
         {
-            typeof(AxHost).GetField("instance", Private).SetValue(control, null);
+            Instance.SetValue(control, null);
         }
     }
 }
