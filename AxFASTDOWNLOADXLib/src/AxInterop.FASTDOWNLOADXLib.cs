@@ -29,9 +29,7 @@ public class AxFastDownloadX : AxHost
         // Only AttachInterfaces sets ocx; until it succeeds, each call fails here.
         if( ocx == null )
             throw new AxHost.InvalidActiveXStateException("DownloadFile", AxHost.ActiveXInvokeKind.MethodInvoke);
-        bool _bret;
-        _bret = ocx.DownloadFile(uRL, file);
-        return _bret;
+        return ocx.DownloadFile(uRL, file);
     }
     /// <summary>
     /// Task details come back only through the ref arguments; the bool is the control's own result.
@@ -40,25 +38,19 @@ public class AxFastDownloadX : AxHost
     {
         if( ocx == null )
             throw new AxHost.InvalidActiveXStateException("GetDownInfo", AxHost.ActiveXInvokeKind.MethodInvoke);
-        bool _bret;
-        _bret = ocx.GetDownInfo(dwnindex, ref uRL, ref path, ref file, ref totalsize, ref downsize, ref etime, ref downstate);
-        return _bret;
+        return ocx.GetDownInfo(dwnindex, ref uRL, ref path, ref file, ref totalsize, ref downsize, ref etime, ref downstate);
     }
     public virtual  int GetTaskNumber()
     {
         if( ocx == null )
             throw new AxHost.InvalidActiveXStateException("GetTaskNumber", AxHost.ActiveXInvokeKind.MethodInvoke);
-        int _bret;
-        _bret = ocx.GetTaskNumber();
-        return _bret;
+        return ocx.GetTaskNumber();
     }
     public virtual  bool RemoveTask(int dwnindex)
     {
         if( ocx == null )
             throw new AxHost.InvalidActiveXStateException("RemoveTask", AxHost.ActiveXInvokeKind.MethodInvoke);
-        bool _bret;
-        _bret = ocx.RemoveTask(dwnindex);
-        return _bret;
+        return ocx.RemoveTask(dwnindex);
     }
     public virtual  void RemoveAllTask()
     {
