@@ -24,21 +24,21 @@ public class AxFastDownloadX : AxHost
     {
     }
 
-    public virtual  bool DownloadFile(string uRL, string file)
+    public virtual  bool DownloadFile(string url, string file)
     {
         // Only AttachInterfaces sets ocx; until it succeeds, each call fails here.
         if( ocx == null )
             throw new AxHost.InvalidActiveXStateException("DownloadFile", AxHost.ActiveXInvokeKind.MethodInvoke);
-        return ocx.DownloadFile(uRL, file);
+        return ocx.DownloadFile(url, file);
     }
     /// <summary>
     /// Task details come back only through the ref arguments; the bool is the control's own result.
     /// </summary>
-    public virtual  bool GetDownInfo(int dwnindex, ref string uRL, ref string path, ref string file, ref float totalsize, ref float downsize, ref float etime, ref int downstate)
+    public virtual  bool GetDownInfo(int dwnindex, ref string url, ref string path, ref string file, ref float totalsize, ref float downsize, ref float etime, ref int downstate)
     {
         if( ocx == null )
             throw new AxHost.InvalidActiveXStateException("GetDownInfo", AxHost.ActiveXInvokeKind.MethodInvoke);
-        return ocx.GetDownInfo(dwnindex, ref uRL, ref path, ref file, ref totalsize, ref downsize, ref etime, ref downstate);
+        return ocx.GetDownInfo(dwnindex, ref url, ref path, ref file, ref totalsize, ref downsize, ref etime, ref downstate);
     }
     public virtual  int GetTaskNumber()
     {
