@@ -24,12 +24,10 @@ namespace FASTDOWNLOADXLib
 
         private void Init()
         {
-            IConnectionPoint TempConnectionPoint = null;
             // The event interface ID is built from its 16 raw bytes and passed by reference to the
             // lookup.
             Guid TempGUID = new Guid(new byte[] { 71, 249, 242, 163, 220, 221, 49, 70, 138, 197, 41, 4, 203, 28, 46, 53 });
-            m_ConnectionPointContainer.FindConnectionPoint(ref TempGUID, out TempConnectionPoint);
-            m_ConnectionPoint = TempConnectionPoint;
+            m_ConnectionPointContainer.FindConnectionPoint(ref TempGUID, out m_ConnectionPoint);
             // If the lookup throws, this list is never created.
             m_aEventSinkHelpers = new ArrayList();
         }
