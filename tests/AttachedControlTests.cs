@@ -56,7 +56,9 @@ public class AttachedControlTests : IDisposable
     [Fact]
     public void RemoveTaskMovesLaterTasksDownAndRemoveAllTaskEmptiesTheList()
     {
-        string first = Source("first.bin", 10), second = Source("second.bin", 20);
+        // Neither source exists, so both downloads fail before they write: no removed task can write
+        // into the folder while Dispose deletes it.
+        string first = new Uri(Path.Combine(folder, "first.bin")).AbsoluteUri, second = new Uri(Path.Combine(folder, "second.bin")).AbsoluteUri;
         ax.DownloadFile(first, Path.Combine(folder, "first.out"));
         ax.DownloadFile(second, Path.Combine(folder, "second.out"));
 
