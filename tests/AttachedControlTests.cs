@@ -29,6 +29,11 @@ public class AttachedControlTests : IDisposable
         var bytes = new byte[size];
         new Random(size).NextBytes(bytes);
         File.WriteAllBytes(Path.Combine(folder, name), bytes);
+        return Url(name);
+    }
+
+    string Url(string name)
+    {
         return new Uri(Path.Combine(folder, name)).AbsoluteUri;
     }
 
@@ -58,7 +63,7 @@ public class AttachedControlTests : IDisposable
     {
         // Neither source exists, so both downloads fail before they write: no removed task can write
         // into the folder while Dispose deletes it.
-        string first = new Uri(Path.Combine(folder, "first.bin")).AbsoluteUri, second = new Uri(Path.Combine(folder, "second.bin")).AbsoluteUri;
+        string first = Url("first.bin"), second = Url("second.bin");
         ax.DownloadFile(first, Path.Combine(folder, "first.out"));
         ax.DownloadFile(second, Path.Combine(folder, "second.out"));
 
